@@ -11,8 +11,8 @@ public class GamePathLogic
 
     private Vector2     m_TempPortalDirection       = Vector2.zero;//
     /// <summary>
-    /// Call budget against endless loops, e.g. between two tiles that point at each other. It is
-    /// not reset after a normal finish, so it counts down across paths.
+    /// Call budget against endless loops, e.g. between two tiles that point at each other. Each new
+    /// path, started with an empty list, gets the whole budget.
     /// </summary>
     private int m_PathLoopHelper = 1000;
 
@@ -54,6 +54,7 @@ public class GamePathLogic
 
     public void GeneratePath(Vector2 direc, ref List<PathUnit> path)//#真正计算每一步最后停留在那些格子当中
     {
+        if (path.Count == 0) m_PathLoopHelper = 1000;
         m_PathLoopHelper--;//寻径除error防卡死
         if(m_PathLoopHelper <= 0)
         {

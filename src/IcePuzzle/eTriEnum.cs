@@ -11,6 +11,8 @@ namespace IcePuzzle
 	public enum eTriTiming
 	{
 		StageStart = 1,
-		StageEnd = 2
+		StageEnd = 2,
+		BeforeGamePlay = StageStart,
+		AfterStageComplete = StageEnd
 	}
 }
