@@ -43,6 +43,8 @@ namespace IcePuzzle
         private float m_StartOffset = 0f;
         private float m_EndOffset = 0f;
         private bool m_Filled = false;
+        //内容比视口小时不能拖动
+        private bool m_CanDrag = false;
 
         protected abstract float GetSize(RectTransform item);
         protected abstract float GetDimension(Vector2 vector);
@@ -58,7 +60,7 @@ namespace IcePuzzle
 
         /// <summary>
         /// Throws away the old cells and makes, from index 0, those the viewport shows where the
-        /// content stands.
+        /// content stands. A list that fits in the viewport then does not drag.
         /// </summary>
         public void Go()
         {
@@ -73,6 +75,7 @@ namespace IcePuzzle
             threshold = 0f;
             m_Filled = true;
             FillViewport();
+            m_CanDrag = !CheckContentSmallerThenVewPort();
         }
 
         void Update()
@@ -91,7 +94,7 @@ namespace IcePuzzle
 
         public void OnDrag(PointerEventData eventData)
         {
-            if (CheckContentSmallerThenVewPort())
+            if (!m_CanDrag)
             {
                 return;
             }
