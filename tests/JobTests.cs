@@ -1,0 +1,102 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// One test a job of the game, each played through the start program in a fresh folder.
+/// </summary>
+public class JobTests
+{
+    private static int Count(string screen, string part)
+    {
+        return Regex.Matches(screen, Regex.Escape(part)).Count;
+    }
+
+    [Fact]
+    public void StartShowsFourSeasonPagesLocksAndIconsWithTheCameraFitted()
+    {
+        var screen = new StartProgram().Run("look")[0];
+        Assert.Equal(4, Count(screen, "Cell(Clone) Image(si_page_image_bg_"));
+        Assert.Equal(3, Count(screen, "gb_Image_Lock"));
+        Assert.Contains("gb_Button_Lan Image(cm_icon_lan_CN)", screen);
+        Assert.Contains("gb_Button_Audio Image(cm_icon_audio_on)", screen);
+        Assert.Contains("Camera(fov 68.3, rect 0 0 1 1)", screen);
+        Assert.Contains("Camera(fov 68.3, rect 0.0002 0 0.9995 1)", new StartProgram().Run("look", "--screen", "1080x1920")[0]);
+    }
+
+    [Fact]
+    public void DraggingTheCarouselSnapsToAPageAndShowsItsBackground()
+    {
+        var screens = new StartProgram().Run("drag gb_ScrollStage -200;look;drag gb_ScrollStage 150;look");
+        Assert.Contains("Content pos (-576, -300)", screens[0]);
+        Assert.Contains("gb_Image_BG Image(bg_stage_bg_2)", screens[0]);
+        Assert.Contains("Content pos (-384, -300)", screens[1]);
+        Assert.Contains("gb_Image_BG Image(bg_stage_bg_1)", screens[1]);
+    }
+
+    [Fact]
+    public void StartButtonOpensTheGridOfThePageShownUnlessItIsLocked()
+    {
+        var screens = new StartProgram(StartProgram.Passed(1, 30))
+            .Run("drag gb_ScrollStage -384;click gb_Button_cell_start;look;drag gb_ScrollStage 192;click gb_Button_cell_start;look");
+        Assert.DoesNotContain("SelectionUI", screens[0]);
+        Assert.Contains("gb_RawImage_bg Image(bg_ui_bg_2)", screens[1]);
+    }
+
+    [Fact]
+    public void LevelGridMarksPassedAndLockedLevelsAndGoesBack()
+    {
+        var screens = new StartProgram(StartProgram.Passed(1, 4)).Run("click gb_Button_cell_start;look;click gb_cell_3 3;look;click Button_Back;look");
+        var ids = Regex.Matches(screens[0], "gb_Text_id Text\\(\"(\\d+)\"\\)").Select(m => int.Parse(m.Groups[1].Value));
+        Assert.Equal(Enumerable.Range(1, 30), ids);
+        Assert.Equal(10, Count(screens[0], "Row(Clone)"));
+        Assert.Contains("gb_TitleText Text(\"5\")", screens[0]);
+        Assert.Equal(4, Count(screens[0], "gb_RawImage_passed"));
+        Assert.Equal(25, Count(screens[0], "gb_RawImage_lock"));
+        Assert.DoesNotContain("GameUI", screens[1]);
+        Assert.Contains("MainUI(Clone)", screens[2]);
+        Assert.DoesNotContain("SelectionUI", screens[2]);
+    }
+
+    [Fact]
+    public void MusicSwitchIsShownAppliedAndKept()
+    {
+        var program = new StartProgram();
+        var off = program.Run("click gb_Button_Audio;look")[0];
+        Assert.Contains("gb_Button_Audio Image(cm_icon_audio_off)", off);
+        Assert.Contains("AudioMgr AudioSource(none, stopped)", off);
+        var again = program.Run("look;click gb_Button_Audio;look");
+        Assert.Contains("gb_Button_Audio Image(cm_icon_audio_off)", again[0]);
+        Assert.Contains("gb_Button_Audio Image(cm_icon_audio_on)", again[1]);
+        Assert.Contains("AudioMgr AudioSource(none, playing)", again[1]);
+    }
+
+    [Fact]
+    public void LanguageSwitchIsShownAndKept()
+    {
+        var program = new StartProgram();
+        Assert.Contains("gb_Button_Lan Image(cm_icon_lan_EN)", program.Run("click gb_Button_Lan;look")[0]);
+        var again = program.Run("look;click Button_HowToPlay;look;click Button_Back;click gb_Button_Lan;look");
+        Assert.Contains("gb_Button_Lan Image(cm_icon_lan_EN)", again[0]);
+        Assert.Contains("Text_Rule Text(\"Press", again[1]);
+        Assert.Contains("gb_Button_Lan Image(cm_icon_lan_CN)", again[2]);
+    }
+
+    [Fact]
+    public void HowToPlayOpensAndCloses()
+    {
+        var screens = new StartProgram().Run("click Button_HowToPlay;look;click Button_Back;look");
+        Assert.Contains("Text_Rule Text(\"按方向键", screens[0]);
+        Assert.DoesNotContain("HowToPlayUI", screens[1]);
+        Assert.Contains("MainUI(Clone)", screens[1]);
+    }
+
+    [Fact]
+    public void PassAllOpensEverySeason()
+    {
+        var program = new StartProgram();
+        var screen = program.Run("look", "--pass-all")[0];
+        Assert.Equal(0, Count(screen, "gb_Image_Lock"));
+        Assert.Contains(StartProgram.Passed(4, 30).Trim(), program.Prefs);
+    }
+}
