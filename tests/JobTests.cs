@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -10,6 +15,30 @@ public class JobTests
     private static int Count(string screen, string part)
     {
         return Regex.Matches(screen, Regex.Escape(part)).Count;
+    }
+
+    /// <summary>The lines of the stories before levels and after each season's last one.</summary>
+    private static readonly Dictionary<string, int> s_StoryLines = new Dictionary<string, int>
+    {
+        { "1-1", 7 }, { "1-5", 2 }, { "1-9", 2 }, { "1-24", 3 }, { "1-end", 8 }, { "2-1", 1 }, { "2-6", 4 }, { "2-16", 3 }, { "2-end", 4 },
+        { "3-1", 5 }, { "3-16", 6 }, { "3-end", 4 }, { "4-1", 2 }, { "4-16", 2 }, { "4-26", 4 }, { "4-end", 9 },
+    };
+
+    private static string ClickThroughStory(string story)
+    {
+        return string.Concat(Enumerable.Repeat(";click Button_Mask", s_StoryLines.GetValueOrDefault(story)));
+    }
+
+    /// <summary>
+    /// A level's winning moves (tests/Data/solutions.txt: a key letter and the tiles the move
+    /// crosses), each followed by the time the piece takes.
+    /// </summary>
+    private static string Solve(string level)
+    {
+        var line = File.ReadLines(Path.Combine(AppContext.BaseDirectory, "Data", "solutions.txt")).First(l => l.StartsWith(level + " "));
+        var keys = new Dictionary<char, string> { { 'U', "up" }, { 'D', "down" }, { 'L', "left" }, { 'R', "right" } };
+        return string.Concat(line.Split(' ').Skip(1).Select(m =>
+            ";key " + keys[m[0]] + ";wait " + (0.55f * int.Parse(m.Substring(1)) + 0.2f).ToString(CultureInfo.InvariantCulture)));
     }
 
     [Fact]
@@ -98,5 +127,35 @@ public class JobTests
         var screen = program.Run("look", "--pass-all")[0];
         Assert.Equal(0, Count(screen, "gb_Image_Lock"));
         Assert.Contains(StartProgram.Passed(4, 30).Trim(), program.Prefs);
+    }
+
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    public void EveryLevelOfASeasonIsWonByItsTileRules(int season)
+    {
+        var prefs = new StringBuilder();
+        for (int s = 1; s < season; s++)
+        {
+            prefs.Append(StartProgram.Passed(s, 30));
+        }
+        var program = new StartProgram(prefs.ToString());
+        var commands = new StringBuilder(StartProgram.Open(season, 1));
+        for (int level = 1; level <= 30; level++)
+        {
+            commands.Append(ClickThroughStory(season + "-" + level)).Append(Solve(season + "-" + level));
+            commands.Append(level == 30 ? ClickThroughStory(season + "-end") + ";look" : ";look;click Button_Play");
+        }
+        var screens = program.Run(commands.ToString());
+        Assert.Equal(30, screens.Length);
+        for (int level = 1; level <= 30; level++)
+        {
+            Assert.Contains("gb_Text_Title Text(\"" + season + "-" + level + "\")", screens[level - 1]);
+            Assert.Contains("gb_Text_Title Text(\"过关了\")", screens[level - 1]);
+        }
+        Assert.DoesNotContain("StoryUI", screens[29]);
+        Assert.Contains(StartProgram.Passed(season, 30), program.Prefs);
     }
 }
