@@ -158,4 +158,126 @@ public class JobTests
         Assert.DoesNotContain("StoryUI", screens[29]);
         Assert.Contains(StartProgram.Passed(season, 30), program.Prefs);
     }
+
+    [Fact]
+    public void LevelShowsItsTitleBackgroundsCenteredBoardAndThePlayerOnTheStart()
+    {
+        var screen = new StartProgram(StartProgram.Passed(1, 1)).Run("click gb_Button_cell_start;click gb_cell_2;look")[0];
+        Assert.Contains("gb_Text_Title Text(\"1-2\")", screen);
+        Assert.Contains("gb_Image_Bg Image(bg_stage_bg_1)", screen);
+        Assert.Contains("gb_Image_Sec_Bg Image(bg_ui_game_sec_bg_1)", screen);
+        Assert.Contains("gb_Image_Stage Image(bg_ui_game_little_bg_1) scale (0.65, 0.65, 1)", screen);
+        Assert.Contains("0_3 EmptyCube pos (-200, 150)", screen);
+        Assert.Contains("4_0 EmptyCube pos (200, -150)", screen);
+        Assert.Contains("1_2 StartCube pos (-100, 50)", screen);
+        Assert.Contains("Player(Clone) Player pos (-100, 50)", screen);
+    }
+
+    [Fact]
+    public void StoryTypesEachLineInTheLanguageWhileInputWaitsAndMovesOnPerClick()
+    {
+        var screens = new StartProgram().Run("click gb_Button_cell_start;click gb_cell_1;key right;wait 3;look;click Button_Mask;wait 3;look"
+            + ";click Button_Mask;click Button_Mask;click Button_Mask;click Button_Mask;click Button_Mask;look;click Button_Mask;key right;wait 1.5;look");
+        Assert.Contains("gb_Text_Role Text(\"你\")", screens[0]);
+        Assert.Contains("gb_Text_Str Text(\"这是哪儿？我又到了什么新的地方吗？希望在这里能找到答案，往前看看吧。\")", screens[0]);
+        Assert.Contains("Player(Clone) Player pos (-50, 50)", screens[0]);
+        Assert.Contains("gb_Text_Role Text(\"他\")", screens[1]);
+        Assert.Contains("StoryUI(Clone)", screens[2]);
+        Assert.DoesNotContain("StoryUI", screens[3]);
+        Assert.Contains("gb_Text_Title Text(\"过关了\")", screens[3]);
+        var english = new StartProgram().Run("click gb_Button_Lan;click gb_Button_cell_start;click gb_cell_1;wait 6;look")[0];
+        Assert.Contains("gb_Text_Role Text(\"You\")", english);
+        Assert.Contains("gb_Text_Str Text(\"Where is this ?", english);
+        Assert.Contains("StoryUI(Clone)", new StartProgram().Run("key f1;look")[0]);
+    }
+
+    [Fact]
+    public void ArrowKeysMoveThePiece()
+    {
+        var screens = new StartProgram(StartProgram.Passed(1, 1)).Run("click gb_Button_cell_start;click gb_cell_2;key right;wait 1.5;look;key down;wait 2;look");
+        Assert.Contains("Player(Clone) Player pos (200, 50)", screens[0]);
+        Assert.Contains("gb_Text_Title Text(\"过关了\")", screens[1]);
+    }
+
+    [Fact]
+    public void SwipesMoveThePieceOnAPhoneByTheirMainAxis()
+    {
+        var screens = new StartProgram(StartProgram.Passed(1, 1)).Run(
+            "click gb_Button_cell_start;click gb_cell_2;key right;wait 1.5;look;touch 300 600 500 640;wait 1.5;look;touch 300 600 320 300;wait 2;look",
+            "--platform", "Android");
+        Assert.Contains("Player(Clone) Player pos (-100, 50)", screens[0]);
+        Assert.Contains("Player(Clone) Player pos (200, 50)", screens[1]);
+        Assert.Contains("gb_Text_Title Text(\"过关了\")", screens[2]);
+    }
+
+    [Fact]
+    public void WinSavesProgressPlaysTheSeasonEndStoryShowsTheDialogAndPlayGoesOn()
+    {
+        var program = new StartProgram(StartProgram.Passed(1, 29));
+        var screens = program.Run("click gb_Button_cell_start;click gb_cell_3 10" + Solve("1-30") + ";look" + ClickThroughStory("1-end") + ";look;click Button_Play;look");
+        Assert.Contains("gb_Text_Str Text(\"", screens[0]);
+        Assert.DoesNotContain("OperationUI", screens[0]);
+        Assert.Contains("gb_Text_Title Text(\"过关了\")", screens[1]);
+        Assert.Contains("gb_RawImage_play RawImage", screens[1]);
+        Assert.DoesNotContain("gb_RawImage_replay", screens[1]);
+        Assert.Contains("gb_RawImage_Audio_On", screens[1]);
+        Assert.Contains("SoundClip AudioSource(ice_audio_click_effect_win, playing)", screens[1]);
+        Assert.Contains(StartProgram.Passed(1, 30), program.Prefs);
+        Assert.Contains("gb_Text_Title Text(\"2-1\")", screens[2]);
+        Assert.Contains("StoryUI(Clone)", screens[2]);
+    }
+
+    [Fact]
+    public void TrapLosesAndReplayRestartsTheLevelWithoutItsStory()
+    {
+        var program = new StartProgram(StartProgram.Passed(1, 8));
+        var screens = program.Run("click gb_Button_cell_start;click gb_cell_3 3" + ClickThroughStory("1-9") + ";key up;wait 1.5;look;click Button_Play;look");
+        Assert.Contains("gb_Text_Title Text(\"失败了\")", screens[0]);
+        Assert.Contains("gb_RawImage_replay RawImage", screens[0]);
+        Assert.DoesNotContain("gb_RawImage_play ", screens[0]);
+        Assert.Contains("SoundClip AudioSource(ice_audio_click_effect_lose, playing)", screens[0]);
+        Assert.Contains("gb_Text_Title Text(\"1-9\")", screens[1]);
+        Assert.Contains("Player(Clone) Player pos (-50, -50)", screens[1]);
+        Assert.DoesNotContain("OperationUI", screens[1]);
+        Assert.DoesNotContain("StoryUI", screens[1]);
+        Assert.Contains(StartProgram.Passed(1, 8), program.Prefs);
+    }
+
+    [Fact]
+    public void ResultDialogGoesHomeToTheGridWithNewMarksAndSwitchesMusic()
+    {
+        var screens = new StartProgram().Run("click gb_Button_cell_start;click gb_cell_1" + ClickThroughStory("1-1") + Solve("1-1")
+            + ";click Button_Audio;look;click Button_Choose;look;click gb_cell_2" + Solve("1-2") + ";click Button_Home;look");
+        Assert.Contains("gb_RawImage_Audio_Off RawImage", screens[0]);
+        Assert.Contains("AudioMgr AudioSource(none, stopped)", screens[0]);
+        Assert.Contains("gb_TitleText Text(\"2\")", screens[1]);
+        Assert.Equal(1, Count(screens[1], "gb_RawImage_passed"));
+        Assert.DoesNotContain("GameUI", screens[1]);
+        Assert.Contains("MainUI(Clone)", screens[2]);
+        Assert.DoesNotContain("GameUI", screens[2]);
+        Assert.DoesNotContain("SelectionUI", screens[2]);
+    }
+
+    [Fact]
+    public void BoardButtonsRestartReturnAndAdOnlyLogs()
+    {
+        var screens = new StartProgram(StartProgram.Passed(1, 1)).Run(
+            "click gb_Button_cell_start;click gb_cell_2;key right;wait 1.5;click Button_ReStart;look;click Button_Ad;look;click Button_Return;look");
+        Assert.Contains("Player(Clone) Player pos (-100, 50)", screens[0]);
+        Func<string, string> board = screen => screen.Substring(0, screen.IndexOf("AudioMgr "));
+        Assert.Equal(board(screens[0]), board(screens[1]));
+        Assert.Contains("SelectionUI(Clone)", screens[2]);
+        Assert.DoesNotContain("GameUI", screens[2]);
+    }
+
+    [Fact]
+    public void ProgressIsKeptAcrossRestartsAndASeasonOpensAfterThePreviousThirty()
+    {
+        var program = new StartProgram(StartProgram.Passed(1, 29));
+        var home = program.Run("click gb_Button_cell_start;click gb_cell_3 10" + Solve("1-30") + ClickThroughStory("1-end") + ";click Button_Home;look")[0];
+        Assert.Equal(2, Count(home, "gb_Image_Lock"));
+        var again = program.Run("look;drag gb_ScrollStage -192;click gb_Button_cell_start;look");
+        Assert.Equal(2, Count(again[0], "gb_Image_Lock"));
+        Assert.Contains("gb_RawImage_bg Image(bg_ui_bg_2)", again[1]);
+    }
 }

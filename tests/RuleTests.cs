@@ -242,3 +242,23 @@ public class TypewriterTests
         UnityEngine.Object.DestroyImmediate(go);
     }
 }
+
+/// <summary>Rules whose state lives in statics set at the start, so each runs in a start program of its own.</summary>
+public class StartRuleTests
+{
+    [Fact]
+    public void CameraOnATallerScreenIsCutAtTopAndBottom()
+    {
+        Assert.Contains("Camera(fov 68.3, rect 0 0.0998 1 0.8004)", new StartProgram().Run("look", "--screen", "1080x2400")[0]);
+    }
+
+    [Fact]
+    public void GridOfAPassedSeasonShowsTheLastLevelAndOpensEveryOne()
+    {
+        var screens = new StartProgram(StartProgram.Passed(1, 30)).Run("click gb_Button_cell_start;look;click gb_cell_3 10;look");
+        Assert.Contains("gb_TitleText Text(\"30\")", screens[0]);
+        Assert.Equal(30, System.Text.RegularExpressions.Regex.Matches(screens[0], "gb_RawImage_passed").Count);
+        Assert.DoesNotContain("gb_RawImage_lock", screens[0]);
+        Assert.Contains("gb_Text_Title Text(\"1-30\")", screens[1]);
+    }
+}
