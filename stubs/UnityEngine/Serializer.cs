@@ -44,12 +44,6 @@ namespace UnityEngine
 
         internal static Object Instantiate(Object original)
         {
-            if (original is Component component)
-            {
-                var source = component.gameObject;
-                var copy = (GameObject)Instantiate(source);
-                return copy.m_Components[source.m_Components.IndexOf(component)];
-            }
             var map = new Dictionary<Object, Object>();
             var clone = CloneTree(((GameObject)original).transform, map).gameObject;
             clone.name = original.name + "(Clone)";
