@@ -60,7 +60,7 @@ namespace IcePuzzle
 
         /// <summary>
         /// Throws away the old cells and makes, from index 0, those the viewport shows where the
-        /// content stands. A list that fits in the viewport then does not drag.
+        /// content stands. A list whose cells are all made and fit in the viewport then does not drag.
         /// </summary>
         public void Go()
         {
@@ -75,7 +75,7 @@ namespace IcePuzzle
             threshold = 0f;
             m_Filled = true;
             FillViewport();
-            m_CanDrag = !CheckContentSmallerThenVewPort();
+            m_CanDrag = !(m_ItemTypeStart == 0 && m_ItemTypeEnd == ITEM_MAX_COUNT && CheckContentSmallerThenVewPort());
         }
 
         void Update()
