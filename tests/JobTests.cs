@@ -56,11 +56,14 @@ public class JobTests
     [Fact]
     public void DraggingTheCarouselSnapsToAPageAndShowsItsBackground()
     {
-        var screens = new StartProgram().Run("drag gb_ScrollStage -200;look;drag gb_ScrollStage 150;look");
+        var screens = new StartProgram(StartProgram.Passed(1, 30) + StartProgram.Passed(2, 30)).Run("drag gb_ScrollStage -200;look;drag gb_ScrollStage 150;look;"
+            + "drag gb_ScrollStage -384;click gb_Button_cell_start;click Button_Back;drag gb_ScrollStage 384;look");
         Assert.Contains("Content pos (-576, -300)", screens[0]);
         Assert.Contains("gb_Image_BG Image(bg_stage_bg_2)", screens[0]);
         Assert.Contains("Content pos (-384, -300)", screens[1]);
         Assert.Contains("gb_Image_BG Image(bg_stage_bg_1)", screens[1]);
+        // Shown again at page 3, where not all four cells are made, the carousel still drags.
+        Assert.Contains("Content pos (-384, -300)", screens[2]);
     }
 
     [Fact]
