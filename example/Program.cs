@@ -83,15 +83,15 @@ public static class Program
             Page(UiNames.eHowToPlayUI, "HowToPlayUI", UiType.ePop),
         };
         var audio = Root("AudioMgr");
-        var music = audio.AddComponent<AudioSource>();
+        audio.AddComponent<AudioSource>();
         audio.AddComponent<AudioMgr>();
         if (passAll)
         {
             Root("StageMgr").AddComponent<StageMgr>();
         }
         roots.ForEach(go => go.SetActive(true));
-        // The scene's music source plays on awake.
-        music.Play();
+        // Once the scene has woken, the stored music setting is applied through the game's own call.
+        AudioMgr.GetInstance().OnOffBGM();
     }
 
     private static UIConfigData Page(UiNames name, string prefab, UiType type)

@@ -94,11 +94,13 @@ public class JobTests
     public void MusicSwitchIsShownAppliedAndKept()
     {
         var program = new StartProgram();
-        var off = program.Run("click gb_Button_Audio;look")[0];
-        Assert.Contains("gb_Button_Audio Image(cm_icon_audio_off)", off);
-        Assert.Contains("AudioMgr AudioSource(none, stopped)", off);
+        var first = program.Run("look;click gb_Button_Audio;look");
+        Assert.Contains("AudioMgr AudioSource(none, playing)", first[0]);
+        Assert.Contains("gb_Button_Audio Image(cm_icon_audio_off)", first[1]);
+        Assert.Contains("AudioMgr AudioSource(none, stopped)", first[1]);
         var again = program.Run("look;click gb_Button_Audio;look");
         Assert.Contains("gb_Button_Audio Image(cm_icon_audio_off)", again[0]);
+        Assert.Contains("AudioMgr AudioSource(none, stopped)", again[0]);
         Assert.Contains("gb_Button_Audio Image(cm_icon_audio_on)", again[1]);
         Assert.Contains("AudioMgr AudioSource(none, playing)", again[1]);
     }
