@@ -22,7 +22,7 @@ namespace IcePuzzle
         private const float m_OffsetTime = 0.03f;
         /// <summary>
         /// Moved-phase time accumulated before a swipe is judged; it is reset to zero each time a
-        /// move fires.
+        /// move fires and when the finger lifts.
         /// </summary>
         private float m_Time = 0.0f;  //记录滑动时间用的 要置0
 
@@ -99,6 +99,7 @@ namespace IcePuzzle
                         //took the finger off， reset the flag
                         m_pTouchPosition = Vector2.zero;
                         m_bMoveTrigged = false;
+                        m_Time = 0.0f;
                     }
                 }
             }
