@@ -30,6 +30,7 @@ namespace IcePuzzle
         private BaseCube m_CurLocateCube;
         private Vector3 m_MoveStartPos;//移动开始的位置
         private Vector3 m_MoveDirection;//移动过程的方向向量
+        private Vector3 m_JumpLift;//本段跳跃累计的抬升
         private Coroutine m_MoveCoroutine;//移动过程的携程
         //角色的运动方式
         private PlayerMoveType m_MoveType;
@@ -150,6 +151,7 @@ namespace IcePuzzle
                     m_State = RoleState.eMoving;
 
                     m_MoveStartPos = transform.position;
+                    m_JumpLift = Vector3.zero;
                     // The full start-to-target vector is stored once per leg; the per-frame steps
                     // and the arrival test both measure against it.
                     m_MoveDirection = target.GetPosition() - transform.position;
@@ -212,12 +214,13 @@ namespace IcePuzzle
                             jumpPosOffset = Vector3.back * 3.5f * multiple;
                             // Once 86% (4.3/5) of the leg is covered, the offset flips sign so the
                             // player drops back down.
-                            if ((transform.position - m_MoveStartPos).magnitude >= (m_MoveDirection.magnitude * 4.3 / 5))
+                            if ((transform.position - m_JumpLift - m_MoveStartPos).magnitude >= (m_MoveDirection.magnitude * 4.3 / 5))
                             {
                                 jumpPosOffset = -1f * jumpPosOffset;
                             }
                             //跳转动画演示：平滑过度
                             transform.position = transform.position + normalMove + jumpPosOffset;
+                            m_JumpLift += jumpPosOffset;
                             //执行跳转表现
                             DoJump();
                         }
@@ -227,9 +230,9 @@ namespace IcePuzzle
                             transform.position = targetPosition;
                         }
 
-                        // The jump lift is removed before measuring, so arrival depends only on
-                        // ground distance.
-                        float len = (transform.position - jumpPosOffset - m_MoveStartPos).magnitude;
+                        // The lift gathered over the leg is removed before measuring, so arrival
+                        // depends only on ground distance.
+                        float len = (transform.position - m_JumpLift - m_MoveStartPos).magnitude;
                         //判断是否超过目标位置
                         if (len >= m_MoveDirection.magnitude)
                         {
