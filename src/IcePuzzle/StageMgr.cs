@@ -16,12 +16,13 @@ namespace IcePuzzle
         #region 单例
         /// <summary>
         /// Created with new in GetInstance before any Awake; a MonoBehaviour made that way is not
-        /// attached to a scene object.
+        /// attached to a scene object and the engine compares it equal to null, so GetInstance
+        /// checks the reference itself.
         /// </summary>
         private static StageMgr m_pInstance;
         public static StageMgr GetInstance()
         {
-            if (m_pInstance == null)
+            if (ReferenceEquals(m_pInstance, null))
             {
                 m_pInstance = new StageMgr();
             }
@@ -132,9 +133,8 @@ namespace IcePuzzle
         public int GetCurMaxStageIndex()
         {
             int index = 0;
-            // This reads m_AllStageDatas directly, so GetAllStageData must have run first or it is
-            // null.
-            for (int i = 0; i < m_AllStageDatas.StageList.Count; i++)
+            // GetAllStageData loads m_AllStageDatas, which the loop then reads directly.
+            for (int i = 0; i < GetAllStageData().Count; i++)
             {
                 StageData data = m_AllStageDatas.StageList[i];
                 // Challenge stages are skipped, and a cleared stage advances the index only when
