@@ -60,8 +60,8 @@ public class MainUI : BaseUI
     private void DrawScrollView()
     {
         int show_cell_num = 0;
-        // Only non-challenge stages count toward the page count, while cells still look up data by
-        // index in the full list.
+        // Only non-challenge stages count toward the page count, and GetShowData skips the others
+        // too.
         for (int i = 0; i < StageDatas.Count; i++)
         {
             if (!StageDatas[i].m_IsChallenge)
@@ -100,13 +100,18 @@ public class MainUI : BaseUI
     }
 
     /// <summary>
-    /// Gives StageDatas[index], or null when index is outside the list, including negative values.
+    /// Gives the non-challenge stage shown on page index, or null when there is none, including for
+    /// negative values.
     /// </summary>
     private StageData GetShowData(int index)
     {
         for (int i = 0; i < StageDatas.Count; i++)
         {
-            if (i == index)
+            if (StageDatas[i].m_IsChallenge)
+            {
+                index++;
+            }
+            else if (i == index)
             {
                 return StageDatas[i];
             }
@@ -210,8 +215,8 @@ public class MainUI : BaseUI
     }
 
     /// <summary>
-    /// Challenge stages are always open. Others are open when index ≤ GetCurMaxStageIndex(), so a
-    /// max of 2 opens pages 0 to 2. An index with no data is closed.
+    /// Challenge stages are always open. Others are open when their place in StageDatas is ≤
+    /// GetCurMaxStageIndex(), so a max of 2 opens stages 0 to 2. An index with no data is closed.
     /// </summary>
     private bool IsStageOpen(int index)
     {
@@ -221,7 +226,7 @@ public class MainUI : BaseUI
         {
             if (!data.m_IsChallenge)
             {
-                if (showStage <= StageMgr.GetInstance().GetCurMaxStageIndex())
+                if (StageDatas.IndexOf(data) <= StageMgr.GetInstance().GetCurMaxStageIndex())
                 {
                     return true;
                 }
