@@ -98,8 +98,8 @@ public class BaseUI : MonoBehaviour
     }
 
     /// <summary>
-    /// With a CanvasGroup the object stays active and is only faded and made non-interactive.
-    /// Without one it is deactivated.
+    /// With a CanvasGroup the object stays active and is only faded, made non-interactive and let
+    /// pointer input through. Without one it is deactivated.
     /// </summary>
     public void Visible(bool state)
     {
@@ -108,6 +108,7 @@ public class BaseUI : MonoBehaviour
         {
             cg.alpha = state ? 1 : 0;
             cg.interactable = state;
+            cg.blocksRaycasts = state;
         }
         else
         {

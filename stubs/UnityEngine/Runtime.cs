@@ -214,6 +214,7 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool interactable = true;
+        public bool blocksRaycasts = true;
     }
 
     [AttributeUsage(AttributeTargets.Field)]
