@@ -60,11 +60,6 @@ public class Map
             return true;
         }
 
-        // The ids are stored before loading, so a failed load is still treated as cached on the
-        // next call.
-        m_LastTimeStageBig = bigStageId;
-        m_LastTimeStageSmall = stagedID;
-
         //MapDate 在unity中创建
         MapData data = Resources.Load<MapData>("Data/Map/Stage_" + bigStageId + "_" + stagedID);
         // A missing asset makes data null and throws here.
@@ -105,6 +100,9 @@ public class Map
             }
         }
 
+        // The ids are stored only once the load has succeeded, so a failed load is tried again.
+        m_LastTimeStageBig = bigStageId;
+        m_LastTimeStageSmall = stagedID;
         return true;
     }
 
