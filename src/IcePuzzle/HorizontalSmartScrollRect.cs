@@ -108,7 +108,7 @@ namespace IcePuzzle
                 float size = GetItemSizeAtEnd();
                 // If removing the end item would expose the view, it is kept and the threshold
                 // widened to that item instead.
-                if (viewBounds.min.x >= contentMaxX - size) // item is bigger than threshold
+                if (viewBounds.max.x >= contentMaxX - size) // item is bigger than threshold
                 {
                     threshold = size * 1.1f;
                 }
