@@ -41,6 +41,12 @@ public class StoryUI : BaseUI {
 
     public void MaskClick()
     {
+        // Opened without Play, as by F1, there is no line to show and nothing was paused.
+        if (m_Dialogs == null)
+        {
+            UIMgr.GetInstance().Close(this);
+            return;
+        }
         m_CurDialogIndex++;
         PlayStepByStep();
     }
