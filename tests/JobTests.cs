@@ -193,7 +193,9 @@ public class JobTests
         var english = new StartProgram().Run("click gb_Button_Lan;click gb_Button_cell_start;click gb_cell_1;wait 6;look")[0];
         Assert.Contains("gb_Text_Role Text(\"You\")", english);
         Assert.Contains("gb_Text_Str Text(\"Where is this ?", english);
-        Assert.Contains("StoryUI(Clone)", new StartProgram().Run("key f1;look")[0]);
+        var tried = new StartProgram().Run("key f1;look;click Button_Mask;look");
+        Assert.Contains("StoryUI(Clone)", tried[0]);
+        Assert.DoesNotContain("StoryUI", tried[1]);
     }
 
     [Fact]

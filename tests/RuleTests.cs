@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using IcePuzzle;
@@ -87,6 +88,7 @@ public class StageProgressTests
         {
             seasons.ForEach(s => s.PassCount = 0);
             Assert.Equal(0, m_Stages.GetCurMaxStageIndex());
+            Assert.Equal(0, ((StageMgr)Activator.CreateInstance(typeof(StageMgr), true)).GetCurMaxStageIndex());
             seasons[0].PassCount = 30;
             Assert.Equal(1, m_Stages.GetCurMaxStageIndex());
             seasons[1].PassCount = 3;
@@ -139,6 +141,36 @@ public class ScreenStackTests
     }
 }
 
+public class CarouselTests
+{
+    [Fact]
+    public void PagesSkipAChallengeSeasonAndLockTheSeasonsAfterItByTheirOwnPlace()
+    {
+        var seasons = StageMgr.GetInstance().GetAllStageData();
+        var saved = seasons.ConvertAll(s => s.PassCount);
+        seasons[1].m_IsChallenge = true;
+        seasons[2].PassCount = 5;
+        seasons[3].PassCount = 0;
+        try
+        {
+            var main = TestScene.Screens().Show(UiNames.eMainUi);
+            Engine.Frame();
+            var content = main.GetNode("gb_ScrollStage").GetComponent<SmartScrollRect>().content;
+            var pages = Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i));
+            Assert.Equal(new[] { "si_page_image_bg_1", "si_page_image_bg_3", "si_page_image_bg_4" }, pages.Select(p => p.GetComponent<Image>().sprite.name));
+            Assert.Equal(new[] { false, false, true }, pages.Select(p => p.Find("gb_Image_Lock").gameObject.activeSelf));
+        }
+        finally
+        {
+            seasons[1].m_IsChallenge = false;
+            for (int i = 0; i < seasons.Count; i++)
+            {
+                seasons[i].PassCount = saved[i];
+            }
+        }
+    }
+}
+
 public class StoryTests
 {
     [Fact]
@@ -168,7 +200,7 @@ public class SwipeTests
     private readonly GamePathLogic m_Logic = Game.GetInstance().m_PathLogic;
 
     /// <summary>Swipes on a 3 by 3 board of ice from its middle; gives where the piece is sent.</summary>
-    private string Swipe(Vector2 from, Vector2 to, bool began = true)
+    private string Swipe(Vector2 from, Vector2 to, bool began = true, int moved = 2)
     {
         TestScene.Audio();
         Application.platform = RuntimePlatform.Android;
@@ -184,7 +216,7 @@ public class SwipeTests
         m_Logic.CurLocateCube = m_Logic.m_Cubes[1, 1];
         Game.GetInstance().CurPlayer = new GameObject("Player").AddComponent<Player>();
         Game.GetInstance().Resume();
-        var phases = began ? new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Ended } : new[] { TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Ended };
+        var phases = (began ? new[] { TouchPhase.Began } : new TouchPhase[0]).Concat(Enumerable.Repeat(TouchPhase.Moved, moved)).Append(TouchPhase.Ended);
         foreach (var phase in phases)
         {
             Input.PutTouch(new Touch { position = phase == TouchPhase.Began ? from : to, phase = phase });
@@ -206,6 +238,13 @@ public class SwipeTests
         Assert.Equal("1,2", Swipe(new Vector2(300, 300), new Vector2(340, 340)));
         Assert.Equal("1,2", Swipe(new Vector2(300, 300), new Vector2(300, 300)));
         Assert.Equal("1,1", Swipe(new Vector2(300, 300), new Vector2(500, 300), false));
+    }
+
+    [Fact]
+    public void AFingerThatKeepsMovingAfterItsSwipeLeavesTheNextTouchItsOwnTime()
+    {
+        Assert.Equal("2,1", Swipe(new Vector2(300, 300), new Vector2(400, 300), moved: 4));
+        Assert.Equal("1,1", Swipe(new Vector2(300, 300), new Vector2(300, 301), moved: 1));
     }
 }
 
