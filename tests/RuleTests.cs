@@ -29,6 +29,24 @@ internal static class TestScene
         }
     }
 
+    /// <summary>Runs body on the seasons, then puts back their progress and challenge flags.</summary>
+    internal static void WithSeasons(Action<List<StageData>> body)
+    {
+        var seasons = StageMgr.GetInstance().GetAllStageData();
+        var saved = seasons.ConvertAll(s => (s.PassCount, s.m_IsChallenge));
+        try
+        {
+            body(seasons);
+        }
+        finally
+        {
+            for (int i = 0; i < seasons.Count; i++)
+            {
+                (seasons[i].PassCount, seasons[i].m_IsChallenge) = saved[i];
+            }
+        }
+    }
+
     /// <summary>A canvas of its own with the six screens.</summary>
     internal static UIMgr Screens()
     {
@@ -82,9 +100,7 @@ public class StageProgressTests
     [Fact]
     public void FurthestSeasonFollowsPassedSeasonsAndSkipsChallenges()
     {
-        var seasons = m_Stages.GetAllStageData();
-        var saved = seasons.ConvertAll(s => s.PassCount);
-        try
+        TestScene.WithSeasons(seasons =>
         {
             seasons.ForEach(s => s.PassCount = 0);
             Assert.Equal(0, m_Stages.GetCurMaxStageIndex());
@@ -97,15 +113,7 @@ public class StageProgressTests
             Assert.Equal(2, m_Stages.GetCurMaxStageIndex());
             seasons[2].m_IsChallenge = true;
             Assert.Equal(1, m_Stages.GetCurMaxStageIndex());
-        }
-        finally
-        {
-            seasons[2].m_IsChallenge = false;
-            for (int i = 0; i < seasons.Count; i++)
-            {
-                seasons[i].PassCount = saved[i];
-            }
-        }
+        });
     }
 }
 
@@ -146,28 +154,18 @@ public class CarouselTests
     [Fact]
     public void PagesSkipAChallengeSeasonAndLockTheSeasonsAfterItByTheirOwnPlace()
     {
-        var seasons = StageMgr.GetInstance().GetAllStageData();
-        var saved = seasons.ConvertAll(s => s.PassCount);
-        seasons[1].m_IsChallenge = true;
-        seasons[2].PassCount = 5;
-        seasons[3].PassCount = 0;
-        try
+        TestScene.WithSeasons(seasons =>
         {
+            seasons[1].m_IsChallenge = true;
+            seasons[2].PassCount = 5;
+            seasons[3].PassCount = 0;
             var main = TestScene.Screens().Show(UiNames.eMainUi);
             Engine.Frame();
             var content = main.GetNode("gb_ScrollStage").GetComponent<SmartScrollRect>().content;
             var pages = Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i));
             Assert.Equal(new[] { "si_page_image_bg_1", "si_page_image_bg_3", "si_page_image_bg_4" }, pages.Select(p => p.GetComponent<Image>().sprite.name));
             Assert.Equal(new[] { false, false, true }, pages.Select(p => p.Find("gb_Image_Lock").gameObject.activeSelf));
-        }
-        finally
-        {
-            seasons[1].m_IsChallenge = false;
-            for (int i = 0; i < seasons.Count; i++)
-            {
-                seasons[i].PassCount = saved[i];
-            }
-        }
+        });
     }
 }
 
