@@ -37,7 +37,7 @@ public class AudioMgr : MonoBehaviour
     public void OnOffBGM()
     {
         
-        // Applies the stored preference; call ChangeBMGOnOff first when toggling, since this only
+        // Applies the stored preference; call ChangeBGMOnOff first when toggling, since this only
         // reads the state.
         if(!GetBGMState())
         {
@@ -50,7 +50,7 @@ public class AudioMgr : MonoBehaviour
     }
     
     //BGM开关切换
-    public bool ChangeBMGOnOff()    
+    public bool ChangeBGMOnOff()    
     {
         int nState = PlayerPrefs.GetInt("IcePuzzleAudioBGM", 0);
         // Flips 0 and 1. Stored 0 means music on, so a fresh install with no key starts with music
@@ -77,10 +77,10 @@ public class AudioMgr : MonoBehaviour
         }
     }
 
-    private AudioClip GetAudioClip(string aduioname)
+    private AudioClip GetAudioClip(string audioname)
     {
         // Returns null when no clip exists at the path, and SoundPlay then plays nothing.
-        return Resources.Load("Audio/Effect/" + aduioname) as AudioClip;
+        return Resources.Load("Audio/Effect/" + audioname) as AudioClip;
     }
 
     //--自定义播放带销毁的声音组件

@@ -132,10 +132,10 @@ public class MainUI : BaseUI
         }
 
         m_ScrollPage.m_pPageCallback = PageChange;
-        InitPageIndedx();
+        InitPageIndex();
     }
 
-    private void InitPageIndedx()
+    private void InitPageIndex()
     {
 
     }
@@ -189,7 +189,7 @@ public class MainUI : BaseUI
     {
         // Order matters: flip the stored setting, redraw the icon from it, then apply it to the
         // music.
-        AudioMgr.GetInstance().ChangeBMGOnOff();
+        AudioMgr.GetInstance().ChangeBGMOnOff();
         DrawUiAudioIcon();
         AudioMgr.GetInstance().OnOffBGM();
     }

@@ -135,7 +135,7 @@ public class OperationUI : BaseUI
     public void ClickAudio()
     {
         GameLog.Log("Audio");
-        AudioMgr.GetInstance().ChangeBMGOnOff();
+        AudioMgr.GetInstance().ChangeBGMOnOff();
         DrawUiAudioIcon();
         AudioMgr.GetInstance().OnOffBGM();
     }

@@ -17,7 +17,7 @@ namespace IcePuzzle
         /// <summary>
         /// 小关卡ID
         /// </summary>
-        public int m_SmaleeStageId;
+        public int m_SmallStageId;
         /// <summary>
         /// 播放时机
         /// </summary>
@@ -34,7 +34,7 @@ namespace IcePuzzle
         {
             this.m_Id = id;
             this.m_StageId = stage;
-            this.m_SmaleeStageId = small;
+            this.m_SmallStageId = small;
             this.m_Timing = timing;
             this.m_Dialogs = dialogs;
         }

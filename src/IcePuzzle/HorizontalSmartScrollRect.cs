@@ -163,7 +163,7 @@ namespace IcePuzzle
         /// Sums the preferred widths of every child; children without a LayoutElement are logged
         /// and counted as zero width.
         /// </summary>
-        public override bool CheckContentSmallerThenVewPort()
+        public override bool CheckContentSmallerThanViewport()
         {
             float maxWidth = 0;
             //如果想要使用LayoutGroup，请千万不要合用这一block之内的代码

@@ -51,7 +51,7 @@ namespace IcePuzzle
         protected abstract Vector2 GetVector(float value);
         protected abstract bool UpdateItems(Bounds viewBounds, Bounds contentBounds);
         public abstract bool IsInViewport(RectTransform trans);
-        public abstract bool CheckContentSmallerThenVewPort();
+        public abstract bool CheckContentSmallerThanViewport();
 
         protected virtual void Awake()
         {
@@ -75,7 +75,7 @@ namespace IcePuzzle
             threshold = 0f;
             m_Filled = true;
             FillViewport();
-            m_CanDrag = !(m_ItemTypeStart == 0 && m_ItemTypeEnd == ITEM_MAX_COUNT && CheckContentSmallerThenVewPort());
+            m_CanDrag = !(m_ItemTypeStart == 0 && m_ItemTypeEnd == ITEM_MAX_COUNT && CheckContentSmallerThanViewport());
         }
 
         void Update()

@@ -106,7 +106,7 @@ namespace IcePuzzle
             // never reached.
             for (int i = 0; i < stories.Count; i++)
             {
-                if (stories[i].m_StageId == big_id && stories[i].m_SmaleeStageId == small_id &&
+                if (stories[i].m_StageId == big_id && stories[i].m_SmallStageId == small_id &&
                     stories[i].m_Timing == timing)
                 {
                     // The stored list itself is returned, so any change a caller makes to it

@@ -14,7 +14,7 @@ namespace IcePuzzle
         private Stack<BaseUI> m_UiStack = new Stack<BaseUI>();
         private Stack<BaseUI> m_UiStackSaver = new Stack<BaseUI>();
         public List<UIConfigData> m_UiLists;
-        private Dictionary<UiNames, UIConfigData> m_UiDictionaty;
+        private Dictionary<UiNames, UIConfigData> m_UiDictionary;
         /// <summary>
         /// For a window, an instance already on the stack is reused and every screen above it is
         /// destroyed. If none exists, a new one is loaded and the stack is left as it was.
@@ -22,7 +22,7 @@ namespace IcePuzzle
         public BaseUI Show(UiNames eName)
         {
             BaseUI ui = null;
-            UIConfigData uiconfig = GetUiCofnig(eName);
+            UIConfigData uiconfig = GetUiConfig(eName);
             if (uiconfig.m_UiType == UiType.ePop)
             {
                 ui = LoadUI(eName);
@@ -136,17 +136,17 @@ namespace IcePuzzle
         }
         private void CopyListToDictionary()
         {
-            m_UiDictionaty = new Dictionary<UiNames, UIConfigData>();
+            m_UiDictionary = new Dictionary<UiNames, UIConfigData>();
             for (int i = 0; i < m_UiLists.Count; ++i)
             {
                 // For duplicate names in the list, the later entry wins.
-                m_UiDictionaty[m_UiLists[i].m_UiName] = m_UiLists[i];
+                m_UiDictionary[m_UiLists[i].m_UiName] = m_UiLists[i];
             }
         }
         //加载界面.
         private BaseUI LoadUI(UiNames eName)
         {
-            UIConfigData uiconfig = GetUiCofnig(eName);
+            UIConfigData uiconfig = GetUiConfig(eName);
             if (uiconfig == null)
             {
                 return null;
@@ -166,10 +166,10 @@ namespace IcePuzzle
             ui.UiType = uiconfig.m_UiType;
             return ui;
         }
-        private UIConfigData GetUiCofnig(UiNames eName)
+        private UIConfigData GetUiConfig(UiNames eName)
         {
             UIConfigData res;
-            if (m_UiDictionaty.TryGetValue(eName, out res))
+            if (m_UiDictionary.TryGetValue(eName, out res))
             {
                 return res;
             }

@@ -14,7 +14,7 @@ namespace IcePuzzle
         bool m_IsActive = false;
         float m_PassedTime = 0f;
         Text m_TextComponent = null;
-        int m_CurWirtePos = 0;
+        int m_CurWritePos = 0;
         [Header("数字越小，打字速度越快")]
         public float m_CharTypeDelta = 0.04f;
         public void Play()
@@ -65,17 +65,17 @@ namespace IcePuzzle
                 if (m_PassedTime > m_CharTypeDelta)
                 {
                     m_PassedTime = 0f;
-                    m_CurWirtePos++;
+                    m_CurWritePos++;
 
                     // The last character never comes from Substring. OnFinish writes the whole
                     // string instead, so "abc" shows "a", then "b", then "abc".
-                    if (m_CurWirtePos >= m_Words.Length)
+                    if (m_CurWritePos >= m_Words.Length)
                     {
                         OnFinish();
                     }
                     else
                     {
-                        var curText = m_Words.Substring(0, m_CurWirtePos);
+                        var curText = m_Words.Substring(0, m_CurWritePos);
                         // The click plays only when the visible text actually changes.
                         if (!curText.Equals(m_TextComponent.text))
                         {
@@ -96,7 +96,7 @@ namespace IcePuzzle
         {
             m_IsActive = false;
             m_PassedTime = 0f;
-            m_CurWirtePos = 0;
+            m_CurWritePos = 0;
             m_TextComponent.text = m_Words;
         }
 
