@@ -146,11 +146,11 @@ public class BaseCube : MonoBehaviour
                          //#本身数据独一无二，不需要更改， 传送门使玩家完成所有步骤，在FirstSelfData里面倒序操纵一次SelfDataChange方法然后重新生成FirstJourney，赢得游戏  
                          //#需要和起始点判断现在的方向
 
-                BaseCube opopsite_portal = Game.GetInstance().GetOppoPortal(this);
+                BaseCube opposite_portal = Game.GetInstance().GetOppoPortal(this);
                 // Incremented before the lookup, so the partner is searched with the updated count
                 // and must already have reached the same count.
                 PortalCounter++;
-                if(opopsite_portal == null)
+                if(opposite_portal == null)
                 {
                    // With no partner the piece continues straight through.
                    result_vector2 = from_direction.normalized;                   
@@ -159,7 +159,7 @@ public class BaseCube : MonoBehaviour
                 {
                    // The offset spans the whole distance to the partner, so GetNextCube lands
                    // directly on it.
-                   result_vector2 = new Vector2(opopsite_portal.CoordX - CoordX, opopsite_portal.CoordY - CoordY);
+                   result_vector2 = new Vector2(opposite_portal.CoordX - CoordX, opposite_portal.CoordY - CoordY);
                 }                    
             break;
         }

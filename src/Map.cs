@@ -51,17 +51,17 @@ public class Map
         return cubeDirectionArr[x, y];
     }
 
-    public bool LoadMap(int bigStageId,int stagedID)
+    public bool LoadMap(int bigStageId,int stageId)
     {
         // Asking for the same stage again reuses the arrays from the last load. Both ids start at
         // 0, so stage 0_0 is never loaded.
-        if (m_LastTimeStageBig == bigStageId && m_LastTimeStageSmall == stagedID)
+        if (m_LastTimeStageBig == bigStageId && m_LastTimeStageSmall == stageId)
         {
             return true;
         }
 
         //MapDate 在unity中创建
-        MapData data = Resources.Load<MapData>("Data/Map/Stage_" + bigStageId + "_" + stagedID);
+        MapData data = Resources.Load<MapData>("Data/Map/Stage_" + bigStageId + "_" + stageId);
         // A missing asset makes data null and throws here.
         m_Width = data.mapWidth;
         m_Height = data.mapHeight;
@@ -102,7 +102,7 @@ public class Map
 
         // The ids are stored only once the load has succeeded, so a failed load is tried again.
         m_LastTimeStageBig = bigStageId;
-        m_LastTimeStageSmall = stagedID;
+        m_LastTimeStageSmall = stageId;
         return true;
     }
 
