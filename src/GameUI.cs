@@ -81,14 +81,14 @@ public class GameUI : BaseUI
                 if (obj != null)
                 {
                     obj.transform.SetParent(go_stage.transform, false);
-                    int rank = map.GetCubeDirection(j, i);
+                    int direction = map.GetCubeDirection(j, i);
 
                     obj.RandomBaseImage(m_Game.BigStage);
                     var pos = start_pos + new Vector3(j * 100, i * 100, 0);
                     obj.transform.localPosition = pos;
                     // Init gets the grid position and the map's direction after the cube is
                     // placed.
-                    obj.Init(j, i, (Direction)rank);
+                    obj.Init(j, i, (Direction)direction);
                 }
 
             }

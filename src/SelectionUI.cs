@@ -77,8 +77,8 @@ public class SelectionUI : BaseUI
         if (m_StageDetailData != null)
         {
             // Rows are rounded up: 10 levels make 4 rows, and the last row shows only level 10.
-            int index = (int)Mathf.Ceil((float)m_StageDetailData.m_TotalCount / (float)m_LineCellCount);
-            m_ScrollRect.ITEM_MAX_COUNT = index;
+            int line_count = (int)Mathf.Ceil((float)m_StageDetailData.m_TotalCount / (float)m_LineCellCount);
+            m_ScrollRect.ITEM_MAX_COUNT = line_count;
             m_ScrollRect.m_pCallback = DrawCell;
             m_ScrollRect.Go();
         }
