@@ -46,12 +46,11 @@ public class MainUI : BaseUI
     public void StartGame()
     {
         // Uses the helper's current page, not the index of the cell whose button was pressed.
-        var index = (int)m_ScrollPage.NowIndex;
+        var index = m_ScrollPage.NowIndex;
         var data = GetShowData(index);
-        // is_lock holds IsStageOpen's result, so the selection screen opens only for an open
-        // stage.
-        bool is_lock = IsStageOpen(index);
-        if (is_lock)
+        // The selection screen opens only for an open stage.
+        bool is_open = IsStageOpen(index);
+        if (is_open)
         {
             GotoSelectionUI(data.m_StateId);
         }
@@ -220,8 +219,7 @@ public class MainUI : BaseUI
     /// </summary>
     private bool IsStageOpen(int index)
     {
-        int showStage = index;
-        var data = GetShowData(showStage);
+        var data = GetShowData(index);
         if (data != null)
         {
             if (!data.m_IsChallenge)
