@@ -328,11 +328,9 @@ public class BaseCube : MonoBehaviour
             // must exist for this type.
             if(CubeId == CubeEnum.eDirectCube && SelfJump)
             {
-                int direction_direction = ((int)direction);
-
                 int big_stage = IcePuzzle.Game.GetInstance().BigStage;
 
-                m_LogoRender.sprite = ResourceLoader.LoadSprite("Images/Game/Season_" + big_stage + "/img_game_" + big_stage + "_jump_direction_" + direction_direction);
+                m_LogoRender.sprite = ResourceLoader.LoadSprite("Images/Game/Season_" + big_stage + "/img_game_" + big_stage + "_jump_direction_" + (int)direction);
             }
             else
             {
@@ -359,10 +357,8 @@ public class BaseCube : MonoBehaviour
     }
 
 
-    public void RandomBaseImage(int stage_id)
+    public void RandomBaseImage(int big_stage)
     {
-        int big_stage = stage_id;
-        
         // Range(1,1000) excludes 1000, giving a base image index of 1 to 3.
         int start_index = UnityEngine.Random.Range (1,1000) % 3 + 1;
 

@@ -24,14 +24,13 @@ public class GamePathLogic
 
     public void DestroyCubes()
     {
-        var array = m_Cubes;
-        int maxX = array.GetUpperBound(0);
-        int maxY = array.GetUpperBound(1);
-        for (int i = array.GetLowerBound(0); i <= maxX; i++)
+        int maxX = m_Cubes.GetUpperBound(0);
+        int maxY = m_Cubes.GetUpperBound(1);
+        for (int i = m_Cubes.GetLowerBound(0); i <= maxX; i++)
         {
-            for (int j = array.GetLowerBound(1); j <= maxY; j++)
+            for (int j = m_Cubes.GetLowerBound(1); j <= maxY; j++)
             {
-               array[i,j].Destroy();
+               m_Cubes[i,j].Destroy();
             }
         }
 
@@ -120,15 +119,13 @@ public class GamePathLogic
 
     public BaseCube GetOppoPortal(BaseCube portal)
     {
-        var array = m_Cubes;
-
-        int maxX = array.GetUpperBound(0);
-        int maxY = array.GetUpperBound(1);
-        for (int i = array.GetLowerBound(0); i <= maxX; i++)
+        int maxX = m_Cubes.GetUpperBound(0);
+        int maxY = m_Cubes.GetUpperBound(1);
+        for (int i = m_Cubes.GetLowerBound(0); i <= maxX; i++)
         {
-            for (int j = array.GetLowerBound(1); j <= maxY; j++)
+            for (int j = m_Cubes.GetLowerBound(1); j <= maxY; j++)
             {
-               BaseCube circle_portal = array[i,j];
+               BaseCube circle_portal = m_Cubes[i,j];
                 // Every tile must be non-null. The first portal found with the same counter, other
                 // than this one, is taken, so the pairing depends on each portal's count.
                 if(circle_portal.CubeId == CubeEnum.ePortalCube && portal != circle_portal && portal.PortalCounter == circle_portal.PortalCounter)

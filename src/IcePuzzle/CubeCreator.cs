@@ -38,8 +38,6 @@ namespace IcePuzzle
         {
             Map map = Map.GetInstance();
             string name = map.GetCubeName(x, y);
-            // Read here but not applied to the created cube.
-            Direction dirType = (Direction)map.GetCubeDirection(x, y);
 
             GameObject res = ResourceLoader.LoadCube(big_stage,name);
             // Each object is named "x_y", e.g. "3_5", which keeps grid coordinates visible in the
